@@ -203,3 +203,24 @@ public struct FPPlayerInput
 	public bool confirm;
 	public bool cancel;
 }
+
+/// <summary>
+/// Base of every stage object: its place, its angle in degrees and its type's id.
+/// </summary>
+public class FPBaseObject : MonoBehaviour
+{
+	public Vector2 position;
+	public float angle;
+	public int objectID;
+
+	protected void Start()
+	{
+		this.position = transform.position;
+	}
+
+	// The transform follows position each frame.
+	protected void LateUpdate()
+	{
+		transform.position = new Vector3(this.position.x, this.position.y, transform.position.z);
+	}
+}
