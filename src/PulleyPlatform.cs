@@ -249,6 +249,7 @@ public class PulleyPlatform : FPBaseObject
 				}
 			}
 		}
+        WeightShift();
     }
 
     //Shifts the weight
