@@ -31,9 +31,9 @@ bridge.maxTension = 12;
 bridge.segments = new FPChildSprite[5];
 for (int i = 0; i < 5; i++)
 {
-	bridge.segments[i] = Prefab("Plank", Art("plank"), 32);
+	bridge.segments[i] = Prefab("Plank", Art("plank0"), 32);
 }
-bridge.frames = new[] { Art("plank"), Art("plank bent"), Art("plank bent more") };
+bridge.frames = new[] { Art("plank0"), Art("plank1"), Art("plank2") };
 bridge.animateOnStep = true;
 
 MetronomePlatform metronome = Place<MetronomePlatform>("Metronome", 400, 300);
