@@ -83,7 +83,7 @@ public class MetronomePlatform : FPBaseObject
         }
     }
 
-    //The float platformAngle % 360 is the basis for knowing around where the platform should be
+    //The float platformAngle wrapped to 0-360 is the basis for knowing around where the platform should be
     void Update()
     {
         Vector2 originalPosition = this.position;
@@ -94,7 +94,7 @@ public class MetronomePlatform : FPBaseObject
 
         // On the chosen half of the cycle the swing shrinks to a quarter and the sound is armed;
         // with 45 degrees that is about 11.25.
-        if ((type == MetronomeTypes.LEFT && (platformAngle % 360) < 180) || (type == MetronomeTypes.RIGHT && (platformAngle % 360) > 180))
+        if ((type == MetronomeTypes.LEFT && Mathf.Repeat(platformAngle, 360) < 180) || (type == MetronomeTypes.RIGHT && Mathf.Repeat(platformAngle, 360) > 180))
         {
             angle = Mathf.Sin(this.platformAngle * (Mathf.PI / 180f)) * swingAngle * 0.25f;
             playSound = true;

@@ -116,6 +116,7 @@ namespace UnityEngine
 		public static int Min(int a, int b) => System.Math.Min(a, b);
 		public static float Max(float a, float b) => System.Math.Max(a, b);
 		public static int Max(int a, int b) => System.Math.Max(a, b);
+		public static float Repeat(float t, float length) => t - Floor(t / length) * length;
 	}
 
 	/// <summary>
