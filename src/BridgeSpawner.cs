@@ -28,10 +28,6 @@ public class BridgeSpawner : FPBaseObject
 	//Draw the gizmos
 	private void OnDrawGizmos()
 	{
-		Vector3 start, end;
-		start.z = 0;
-		end.z = 0;
-
 		Gizmos.color = new Color(1, 1, 1, 1);
 		Vector3 size;
 		size.z = 0;
@@ -49,9 +45,9 @@ public class BridgeSpawner : FPBaseObject
 			{
 				if (this.segments[i] != null)
 				{
-					if (((Component)this.segments[i]).GetComponent<BoxCollider2D>() != null)
+					if (this.segments[i].GetComponent<BoxCollider2D>() != null)
 					{
-						float radius = ((Component)this.segments[i]).GetComponent<BoxCollider2D>().size.x * 0.5f;
+						float radius = this.segments[i].GetComponent<BoxCollider2D>().size.x * 0.5f;
 						// Segments are spread evenly from -width to +width; a single segment
 						// divides by zero here.
 						Gizmos.DrawWireSphere(new Vector3(transform.position.x - width + (float)i / (float)(segments.Length - 1) * width * 2, transform.position.y, transform.position.z), radius);
