@@ -50,7 +50,7 @@ public class BridgeSpawner : FPBaseObject
 						float radius = this.segments[i].GetComponent<BoxCollider2D>().size.x * 0.5f;
 						// Segments are spread evenly from -width to +width; a single segment
 						// divides by zero here.
-						Gizmos.DrawWireSphere(new Vector3(transform.position.x - width + (float)i / (float)(segments.Length - 1) * width * 2, transform.position.y, transform.position.z), radius);
+						Gizmos.DrawWireSphere(new Vector3(transform.position.x - width + (float)i / (segments.Length - 1) * width * 2, transform.position.y, transform.position.z), radius);
 					}
 				}
 			}
@@ -76,7 +76,7 @@ public class BridgeSpawner : FPBaseObject
 			this.segments[i] = Instantiate(this.segments[i]);
 			this.segments[i].parentObject = this;
 			// Same spacing as the gizmo: five segments over width 64 sit at -64, -32, 0, 32, 64.
-			this.segments[i].xOffset = -this.width + (float)i / (float)(this.segments.Length - 1) * this.width * 2;
+			this.segments[i].xOffset = -this.width + (float)i / (this.segments.Length - 1) * this.width * 2;
 		}
 
 		base.Start();

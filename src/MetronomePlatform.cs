@@ -150,8 +150,8 @@ public class MetronomePlatform : FPBaseObject
         for(int i = 0; i < chainSprites.Length; i++)
         {
             // Links are spaced evenly from the platform to the pivot; one link divides by zero.
-            chainSprites[i].xOffset = (pivotPos.x - position.x) * ((float)i / (float)(chainSprites.Length - 1));
-            chainSprites[i].yOffset = (pivotPos.y - position.y) * ((float)i / (float)(chainSprites.Length - 1));
+            chainSprites[i].xOffset = (pivotPos.x - position.x) * ((float)i / (chainSprites.Length - 1));
+            chainSprites[i].yOffset = (pivotPos.y - position.y) * ((float)i / (chainSprites.Length - 1));
         }
     }
 }
