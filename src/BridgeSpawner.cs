@@ -161,17 +161,17 @@ public class BridgeSpawner : FPBaseObject
 			{
 				// Segments nearest the player get the highest frame index, dropping one per
 				// segment away and clamped to the frame range.
-				int animFrame = Mathf.Max(Mathf.Min((frames.Length-1) - Mathf.Abs((segments.Length - i) - playerSegment - 1), frames.Length - 1), 0);
+				int targetFrame = Mathf.Max(Mathf.Min((frames.Length-1) - Mathf.Abs((segments.Length - i) - playerSegment - 1), frames.Length - 1), 0);
 
 				//Update the animFrame
 				if (frameTimer >= 5)
 				{
 					this.frameTimerReset = true;
-					if (this.animFrame[i] > animFrame)
+					if (this.animFrame[i] > targetFrame)
 					{
 						this.animFrame[i]--;
 					}
-					else if (this.animFrame[i] < animFrame)
+					else if (this.animFrame[i] < targetFrame)
 					{
 						this.animFrame[i]++;
 					}
