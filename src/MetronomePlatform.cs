@@ -59,8 +59,8 @@ public class MetronomePlatform : FPBaseObject
         prevPos.y = 0;
         prevPos.z = 0;
  
-        nextPos.x = (Mathf.Cos(angle * (Mathf.PI / 180f)) * amplitude) + transform.position.x;
-        nextPos.y= (Mathf.Sin(angle * (Mathf.PI / 180f)) * amplitude) + transform.position.y;
+        nextPos.x = (Mathf.Cos(angle * Mathf.Deg2Rad) * amplitude) + transform.position.x;
+        nextPos.y= (Mathf.Sin(angle * Mathf.Deg2Rad) * amplitude) + transform.position.y;
         if (sprite != null)
         {
             Gizmos.DrawWireCube(nextPos, new Vector3(sprite.rect.width, sprite.rect.height, 0));
@@ -69,11 +69,11 @@ public class MetronomePlatform : FPBaseObject
         {
             for (int j = 0; j < 4; j++)
             {
-                nextPos.x = (Mathf.Cos(angle * (Mathf.PI / 180f)) * amplitude) + transform.position.x;
-                nextPos.y = (Mathf.Sin(angle * (Mathf.PI / 180f)) * amplitude) + transform.position.y;
+                nextPos.x = (Mathf.Cos(angle * Mathf.Deg2Rad) * amplitude) + transform.position.x;
+                nextPos.y = (Mathf.Sin(angle * Mathf.Deg2Rad) * amplitude) + transform.position.y;
                 angle += swingAngle * 0.25f;
-                prevPos.x = (Mathf.Cos(angle * (Mathf.PI / 180f)) * amplitude) + transform.position.x;
-                prevPos.y = (Mathf.Sin(angle * (Mathf.PI / 180f)) * amplitude) + transform.position.y;
+                prevPos.x = (Mathf.Cos(angle * Mathf.Deg2Rad) * amplitude) + transform.position.x;
+                prevPos.y = (Mathf.Sin(angle * Mathf.Deg2Rad) * amplitude) + transform.position.y;
                 Gizmos.DrawLine(nextPos, prevPos);
             }
             if (sprite != null)
@@ -96,12 +96,12 @@ public class MetronomePlatform : FPBaseObject
         // with 45 degrees that is about 11.25.
         if ((type == MetronomeTypes.LEFT && Mathf.Repeat(platformAngle, 360) < 180) || (type == MetronomeTypes.RIGHT && Mathf.Repeat(platformAngle, 360) > 180))
         {
-            angle = Mathf.Sin(this.platformAngle * (Mathf.PI / 180f)) * swingAngle * 0.25f;
+            angle = Mathf.Sin(this.platformAngle * Mathf.Deg2Rad) * swingAngle * 0.25f;
             playSound = true;
         }
         else
         {
-            angle = Mathf.Sin(this.platformAngle * (Mathf.PI / 180f)) * swingAngle;
+            angle = Mathf.Sin(this.platformAngle * Mathf.Deg2Rad) * swingAngle;
             playSound = false;
             // Re-armed only on the full-swing half, so the sound plays at most once per cycle.
             hasSoundPlayed = false;
@@ -123,10 +123,10 @@ public class MetronomePlatform : FPBaseObject
 
         // Angle 0 hangs the platform straight down by amplitude; positions are floored to whole
         // units.
-        this.position.x = Mathf.Floor(Mathf.Sin(angle * (Mathf.PI / 180f)) * this.amplitude);
+        this.position.x = Mathf.Floor(Mathf.Sin(angle * Mathf.Deg2Rad) * this.amplitude);
         this.position.x += this.pivotPos.x;
 
-        this.position.y = Mathf.Floor(Mathf.Cos(angle * (Mathf.PI / 180f)) * -this.amplitude);
+        this.position.y = Mathf.Floor(Mathf.Cos(angle * Mathf.Deg2Rad) * -this.amplitude);
         this.position.y += this.pivotPos.y;
 
 

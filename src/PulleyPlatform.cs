@@ -45,11 +45,11 @@ public class PulleyPlatform : FPBaseObject
         {
             for (int j = 0; j < 4; j++)
             {
-                nextPos.x = (Mathf.Cos(angle * (Mathf.PI / 180f)) * amplitudeX) + transform.position.x;
-                nextPos.y = (Mathf.Sin(angle * (Mathf.PI / 180f)) * amplitudeX) + transform.position.y;
+                nextPos.x = (Mathf.Cos(angle * Mathf.Deg2Rad) * amplitudeX) + transform.position.x;
+                nextPos.y = (Mathf.Sin(angle * Mathf.Deg2Rad) * amplitudeX) + transform.position.y;
                 angle += 22.5f;
-                prevPos.x = (Mathf.Cos(angle * (Mathf.PI / 180f)) * amplitudeX) + transform.position.x;
-                prevPos.y = (Mathf.Sin(angle * (Mathf.PI / 180f)) * amplitudeX) + transform.position.y;
+                prevPos.x = (Mathf.Cos(angle * Mathf.Deg2Rad) * amplitudeX) + transform.position.x;
+                prevPos.y = (Mathf.Sin(angle * Mathf.Deg2Rad) * amplitudeX) + transform.position.y;
                 if(i < 2)
                 {
                     nextPos.y += amplitudeY;
@@ -167,18 +167,18 @@ public class PulleyPlatform : FPBaseObject
         // because of Abs.
         if(platformSpeed >= 0)
         {
-            this.position.x = Mathf.Floor(Mathf.Cos(angle * (Mathf.PI / 180f)) * this.amplitudeX);
+            this.position.x = Mathf.Floor(Mathf.Cos(angle * Mathf.Deg2Rad) * this.amplitudeX);
             this.position.x += this.pivotPos.x;
         }
         else
         {
-			this.position.x = Mathf.Floor(Mathf.Cos(angle * (Mathf.PI / 180f)) * -this.amplitudeX);
+			this.position.x = Mathf.Floor(Mathf.Cos(angle * Mathf.Deg2Rad) * -this.amplitudeX);
 			this.position.x += this.pivotPos.x;
 		}
 
 
         // pulleyHalf 0 centres the arc amplitudeY above the pivot, 1 centres it amplitudeY below.
-        this.position.y = Mathf.Floor(Mathf.Sin(angle * (Mathf.PI / 180f)) * this.amplitudeX) + amplitudeY - (pulleyHalf * amplitudeY * 2);
+        this.position.y = Mathf.Floor(Mathf.Sin(angle * Mathf.Deg2Rad) * this.amplitudeX) + amplitudeY - (pulleyHalf * amplitudeY * 2);
         this.position.y += this.pivotPos.y;
 
 

@@ -91,7 +91,7 @@ public class WaterFountain : FPBaseObject
 		// Height uses the angle before this frame's advance, so the first frame sits at startY
 		// plus sin(hoverAngleOffset) times hoverHeight. With offset 90 and height 8 it starts 8
 		// units above startY.
-		this.position.y = startY + (Mathf.Sin((Mathf.PI / 180f) * this.hoverAngleOffset) * this.hoverHeight);
+		this.position.y = startY + (Mathf.Sin(Mathf.Deg2Rad * this.hoverAngleOffset) * this.hoverHeight);
 		this.hoverAngleOffset += this.hoverSpeed * FPStage.deltaTime;
 		// Only wraps upward, so a negative hoverSpeed lets the angle grow unbounded below zero;
 		// Sin still handles it.
